@@ -1,0 +1,67 @@
+using Microsoft.FSharp.Collections;
+namespace EventBindings {
+    using System;
+    using System.Diagnostics.CodeAnalysis;
+    using System.Runtime.CompilerServices;
+    using System.Windows;
+    using System.Windows.Automation;
+    using System.Windows.Automation.Peers;
+    using System.Windows.Automation.Provider;
+    using System.Windows.Controls;
+    using System.Windows.Controls.Primitives;
+    using System.Windows.Ink;
+    using System.Windows.Markup;
+    using System.Windows.Media.Animation;
+    using System.Windows.Media.Effects;
+    using System.Windows.Resources;
+    using Microsoft.FSharp.Core;
+    using Microsoft.FSharp.Core.CompilerServices;
+    using Microsoft.FSharp.Control;
+
+    internal static class GridDefinitionBuilders {
+        /// <summary>
+        /// Wraps ColumnDefinitionCollection.Add as an F# function so it can be passed where a
+        /// unit-returning function is expected. The null it returns stands for F# unit.
+        /// </summary>
+        internal sealed class ColumnAdder : FSharpFunc<ColumnDefinition,Unit> {
+            public ColumnDefinitionCollection objectArg;
+            internal ColumnAdder(ColumnDefinitionCollection objectArg) {
+                this.objectArg = objectArg;
+            }
+            public override Unit Invoke(ColumnDefinition arg00) {
+                objectArg.Add(arg00);
+                return null;
+            }
+        }
+        [Serializable]
+        internal sealed class ColumnLengthParser : FSharpFunc<string,Unit> {
+            public FogIndex.TableLayout @this;
+            public FSharpFunc<ColumnDefinition,Unit> AddColumn;
+            public override Unit Invoke(string x) {
+                return this.AddColumn.Invoke(this.@this.ToCol(this.@this.ParseLength(x)));
+            }
+        }
+        /// <summary>
+        /// Row version of ColumnAdder. It adds each RowDefinition to the collection captured at
+        /// construction.
+        /// </summary>
+        internal sealed class RowAdder : FSharpFunc<RowDefinition,Unit> {
+            public RowDefinitionCollection objectArg;
+            internal RowAdder(RowDefinitionCollection objectArg) {
+                this.objectArg = objectArg;
+            }
+            public override Unit Invoke(RowDefinition arg00) {
+                objectArg.Add(arg00);
+                return null;
+            }
+        }
+        [Serializable]
+        internal sealed class RowLengthParser : FSharpFunc<string,Unit> {
+            public FogIndex.TableLayout @this;
+            public FSharpFunc<RowDefinition,Unit> AddRow;
+            public override Unit Invoke(string x) {
+                return this.AddRow.Invoke(this.@this.ToRow(this.@this.ParseLength(x)));
+            }
+        }
+    }
+}
