@@ -4,16 +4,9 @@ namespace EventBindings {
     using System.Diagnostics.CodeAnalysis;
     using System.Runtime.CompilerServices;
     using System.Windows;
-    using System.Windows.Automation;
-    using System.Windows.Automation.Peers;
-    using System.Windows.Automation.Provider;
     using System.Windows.Controls;
-    using System.Windows.Controls.Primitives;
-    using System.Windows.Ink;
     using System.Windows.Markup;
-    using System.Windows.Media.Animation;
     using System.Windows.Media.Effects;
-    using System.Windows.Resources;
     using Microsoft.FSharp.Core;
     using Microsoft.FSharp.Core.CompilerServices;
     using Microsoft.FSharp.Control;

@@ -4,17 +4,10 @@ namespace EventBindings {
     using System.Diagnostics.CodeAnalysis;
     using System.Runtime.CompilerServices;
     using System.Windows;
-    using System.Windows.Automation;
-    using System.Windows.Automation.Peers;
-    using System.Windows.Automation.Provider;
     using System.Windows.Controls;
-    using System.Windows.Controls.Primitives;
-    using System.Windows.Ink;
     using System.Windows.Markup;
     using System.Windows.Media;
-    using System.Windows.Media.Animation;
     using System.Windows.Media.Effects;
-    using System.Windows.Resources;
     using System.Windows.Shapes;
     using Microsoft.FSharp.Control;
     using Microsoft.FSharp.Core.CompilerServices;
@@ -75,6 +68,9 @@ namespace EventBindings {
         [Serializable]
         internal sealed partial class MoveCloudsAction : FSharpFunc<Microsoft.FSharp.Core.Unit,Microsoft.FSharp.Core.Unit> {
             public FogIndex.Calculator @this;
+            internal MoveCloudsAction(FogIndex.Calculator @this) {
+                this.@this = @this;
+            }
             public override Microsoft.FSharp.Core.Unit Invoke(Microsoft.FSharp.Core.Unit a) {
                 this.@this.moveClouds();
                 return null;
@@ -83,6 +79,9 @@ namespace EventBindings {
         [Serializable]
         internal sealed class TimerTickHandler {
             public FogIndex.Calculator @this;
+            internal TimerTickHandler(FogIndex.Calculator @this) {
+                this.@this = @this;
+            }
             internal void Invoke(object state) {
                 // moveClouds is not called here directly. It is wrapped in a unit function and
                 // handed to the calculator's invoke method.

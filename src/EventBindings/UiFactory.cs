@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using EventBindings;
+using Microsoft.FSharp.Collections;
 namespace EventBindings {
     using System;
     using System.Collections;
@@ -8,17 +9,10 @@ namespace EventBindings {
     using System.Diagnostics.CodeAnalysis;
     using System.Runtime.CompilerServices;
     using System.Windows;
-    using System.Windows.Automation;
-    using System.Windows.Automation.Peers;
-    using System.Windows.Automation.Provider;
     using System.Windows.Controls;
-    using System.Windows.Controls.Primitives;
-    using System.Windows.Ink;
     using System.Windows.Markup;
     using System.Windows.Media;
-    using System.Windows.Media.Animation;
     using System.Windows.Media.Effects;
-    using System.Windows.Resources;
     using System.Windows.Shapes;
     using Microsoft.FSharp.Core;
     using Microsoft.FSharp.Core.CompilerServices;
@@ -89,6 +83,10 @@ namespace EventBindings {
         internal sealed partial class BorderBuilder : FSharpFunc<UIElement,Grid> {
             public UIElement parent;
             public FogIndex.Calculator @this;
+            internal BorderBuilder(UIElement parent, FogIndex.Calculator @this) {
+                this.parent = parent;
+                this.@this = @this;
+            }
             /// <summary>
             /// Forwards to makeBorder with parent first and the framed child second. Swapping the
             /// order changes which element becomes the frame.
@@ -114,6 +112,9 @@ namespace EventBindings {
         [Serializable]
         internal sealed class RectangleToTextBoxBuilder : FSharpFunc<Rectangle,FSharpFunc<TextBox,Grid>> {
             public FogIndex.Calculator @this;
+            internal RectangleToTextBoxBuilder(FogIndex.Calculator @this) {
+                this.@this = @this;
+            }
             /// <summary>
             /// Curried form: the rectangle is fixed first as the border's parent, and the returned
             /// function then takes the TextBox.
@@ -198,6 +199,9 @@ namespace EventBindings {
         [Serializable]
         internal sealed class FogIndexConverter : FSharpFunc<string,double> {
             public FogIndex.Calculator @this;
+            internal FogIndexConverter(FogIndex.Calculator @this) {
+                this.@this = @this;
+            }
             public override double Invoke(string text) {
                 return this.@this.toFogIndex(text);
             }
@@ -261,6 +265,10 @@ namespace EventBindings {
         internal sealed partial class CalculatorBorderBuilder : FSharpFunc<UIElement,Grid> {
             public UIElement parent;
             public FogIndex.Calculator @this;
+            internal CalculatorBorderBuilder(UIElement parent, FogIndex.Calculator @this) {
+                this.parent = parent;
+                this.@this = @this;
+            }
             public override Grid Invoke(UIElement child) {
                 return this.@this.makeBorder(parent,child);
             }

@@ -25,6 +25,30 @@ namespace FogIndex
       {
         this.stopped = false;
       }
+
+      void IObserver<a>.OnNext(a value)
+      {
+        if (!this.stopped)
+          this.Next(value);
+      }
+
+      void IObserver<a>.OnError(Exception error)
+      {
+        if (!this.stopped)
+        {
+          this.stopped = true;
+          this.Error(error);
+        }
+      }
+
+      void IObserver<a>.OnCompleted()
+      {
+        if (!this.stopped)
+        {
+          this.stopped = true;
+          this.Completed();
+        }
+      }
     }
 
     [Serializable]

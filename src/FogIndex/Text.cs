@@ -5,16 +5,9 @@ namespace FogIndex {
     using System.Diagnostics.CodeAnalysis;
     using System.Runtime.CompilerServices;
     using System.Windows;
-    using System.Windows.Automation;
-    using System.Windows.Automation.Peers;
-    using System.Windows.Automation.Provider;
     using System.Windows.Controls;
-    using System.Windows.Controls.Primitives;
-    using System.Windows.Ink;
     using System.Windows.Markup;
-    using System.Windows.Media.Animation;
     using System.Windows.Media.Effects;
-    using System.Windows.Resources;
     using Microsoft.FSharp.Control;
     using Microsoft.FSharp.Core.CompilerServices;
 
@@ -56,6 +49,9 @@ namespace FogIndex {
             // A final 'e' is treated as silent: "make" has 2 vowels, giving 1. "the" and "e" give
             // 0, and a word with no vowels gives 0.
             return dipthongToReplace.EndsWith("e")?vocals - 1:vocals;
+        }
+        internal static State fold<State>(FSharpFunc<State,FSharpFunc<char,State>> folder, State state, string text) {
+            return SeqModule.Fold<char,State>(folder,state,text);
         }
         [Serializable]
         internal sealed class SentenceNonEmptyPredicate : FSharpFunc<string,bool> {
