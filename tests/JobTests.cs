@@ -1,7 +1,4 @@
 using System;
-using System.Linq;
-using System.Windows.Controls;
-using FogIndex;
 using FogIndex.Example;
 using Xunit;
 
