@@ -1,4 +1,8 @@
 using System;
+using System.Linq;
+using System.Windows.Controls;
+using System.Windows.Media;
+using System.Windows.Shapes;
 using FogIndex.Example;
 using Xunit;
 
@@ -30,6 +34,9 @@ namespace FogIndex.Tests
             Assert.Contains(Resources.dashedBorder, host.Screen);
             Assert.Contains(Resources.solidBorder, host.Screen);
             Assert.Equal(10, host.Clouds.Count);
+            // Each cloud's transform centres its blob on its start; the starts spread across.
+            var starts = host.Screen.OfType<Canvas>().Select(cloud => ((TranslateTransform)cloud.RenderTransform).X + ((Ellipse)cloud.Children[0]).Width / 2);
+            Assert.NotEqual(1, starts.Distinct().Count());
         }
 
         [Theory]

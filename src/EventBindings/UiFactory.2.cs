@@ -23,7 +23,7 @@ namespace EventBindings {
             /// is 0.25 to 0.75.
             /// </summary>
             public override Tuple<Tuple<double,double>, Canvas> Invoke(int _arg1) {
-                double x = rand.NextDouble() * 0D;
+                double x = rand.NextDouble() * 300D;
                 double y = rand.NextDouble() * 300D;
                 Ellipse blob = new Ellipse();
                 blob.Effect = new BlurEffect();
