@@ -17,12 +17,12 @@ namespace EventBindings {
         /// unit-returning function is expected. The null it returns stands for F# unit.
         /// </summary>
         internal sealed class ColumnAdder : FSharpFunc<ColumnDefinition,Unit> {
-            public ColumnDefinitionCollection objectArg;
-            internal ColumnAdder(ColumnDefinitionCollection objectArg) {
-                this.objectArg = objectArg;
+            public ColumnDefinitionCollection columns;
+            internal ColumnAdder(ColumnDefinitionCollection columns) {
+                this.columns = columns;
             }
-            public override Unit Invoke(ColumnDefinition arg00) {
-                objectArg.Add(arg00);
+            public override Unit Invoke(ColumnDefinition column) {
+                columns.Add(column);
                 return null;
             }
         }
@@ -39,12 +39,12 @@ namespace EventBindings {
         /// construction.
         /// </summary>
         internal sealed class RowAdder : FSharpFunc<RowDefinition,Unit> {
-            public RowDefinitionCollection objectArg;
-            internal RowAdder(RowDefinitionCollection objectArg) {
-                this.objectArg = objectArg;
+            public RowDefinitionCollection rows;
+            internal RowAdder(RowDefinitionCollection rows) {
+                this.rows = rows;
             }
-            public override Unit Invoke(RowDefinition arg00) {
-                objectArg.Add(arg00);
+            public override Unit Invoke(RowDefinition row) {
+                rows.Add(row);
                 return null;
             }
         }

@@ -22,7 +22,7 @@ namespace EventBindings {
             /// width is 100 to 200, where a draw of 0.5 gives 125. Height is 50 to 100, and opacity
             /// is 0.25 to 0.75.
             /// </summary>
-            public override Tuple<Tuple<double,double>, Canvas> Invoke(int _arg1) {
+            public override Tuple<Tuple<double,double>, Canvas> Invoke(int index) {
                 double x = rand.NextDouble() * 300D;
                 double y = rand.NextDouble() * 300D;
                 Ellipse blob = new Ellipse();
@@ -56,12 +56,12 @@ namespace EventBindings {
             }
         }
         internal sealed class CanvasAdder : FSharpFunc<Canvas,Microsoft.FSharp.Core.Unit> {
-            public UIElementCollection objectArg;
-            internal CanvasAdder(UIElementCollection objectArg) {
-                this.objectArg = objectArg;
+            public UIElementCollection children;
+            internal CanvasAdder(UIElementCollection children) {
+                this.children = children;
             }
-            public override Microsoft.FSharp.Core.Unit Invoke(Canvas arg00) {
-                objectArg.Add(arg00);
+            public override Microsoft.FSharp.Core.Unit Invoke(Canvas cloud) {
+                children.Add(cloud);
                 return null;
             }
         }

@@ -22,7 +22,7 @@ namespace EventBindings {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal static readonly Rectangle DashedBorderStyle;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal static Rectangle PlaceholderRectangle;
+        internal static Rectangle DashedBorderRectangle;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal static readonly FSharpList<double> DashLengths;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -39,7 +39,7 @@ namespace EventBindings {
         /// can be placed in the visual tree only once.
         /// </summary>
         static UiFactory() {
-            PlaceholderRectangle = new Rectangle();
+            DashedBorderRectangle = new Rectangle();
             FogIndex.Resources.DashedBorderShape.Stretch = Stretch.Fill;
             FogIndex.Resources.DashedBorderShape.RadiusX = 6D;
             FogIndex.Resources.DashedBorderShape.RadiusY = 6D;
@@ -105,8 +105,8 @@ namespace EventBindings {
             /// Widens TextBox to UIElement so that TextBox values fit the more general border
             /// builder.
             /// </summary>
-            public override Grid Invoke(TextBox arg10) {
-                return Builder.Invoke((UIElement)arg10);
+            public override Grid Invoke(TextBox textBox) {
+                return Builder.Invoke((UIElement)textBox);
             }
         }
         [Serializable]
@@ -119,8 +119,8 @@ namespace EventBindings {
             /// Curried form: the rectangle is fixed first as the border's parent, and the returned
             /// function then takes the TextBox.
             /// </summary>
-            public override FSharpFunc<TextBox,Grid> Invoke(Rectangle arg00) {
-                FSharpFunc<UIElement,Grid> builder = CreateBorderBuilder(@this,arg00);
+            public override FSharpFunc<TextBox,Grid> Invoke(Rectangle border) {
+                FSharpFunc<UIElement,Grid> builder = CreateBorderBuilder(@this,border);
                 return new TextBoxBorderBuilder(builder);
             }
         }
@@ -258,7 +258,7 @@ namespace EventBindings {
             /// Ignores the event args and reads the box's current text, so the value is whatever
             /// the box holds when this runs.
             /// </summary>
-            public override string Invoke(TextChangedEventArgs _arg2) {
+            public override string Invoke(TextChangedEventArgs e) {
                 return pasteText.Text;
             }
         }

@@ -21,7 +21,7 @@ namespace FogIndex
         /// The setters write straight through to UiFactory's fields, so a change is visible to
         /// every reader of them.
         /// </summary>
-        internal static Rectangle DashedBorderShape { get { return UiFactory.PlaceholderRectangle; } set { UiFactory.PlaceholderRectangle = value; } }
+        internal static Rectangle DashedBorderShape { get { return UiFactory.DashedBorderRectangle; } set { UiFactory.DashedBorderRectangle = value; } }
 
         internal static FSharpList<double> DashPattern { get { return UiFactory.DashLengths; } }
 

@@ -44,11 +44,11 @@ namespace FogIndex {
             // Each vowel pair is collapsed to its first letter so it counts once: "boot" becomes
             // "bot", giving 1. The pairs are replaced in list order, so earlier replacements can
             // change later matches.
-            string dipthongToReplace = ListModule.Fold<string,string>(new VowelReplacer(),word2,dipthongs);
-            int vocals = fold<int>(new VowelCounter(),0,dipthongToReplace);
+            string collapsedWord = ListModule.Fold<string,string>(new VowelReplacer(),word2,dipthongs);
+            int vocals = fold<int>(new VowelCounter(),0,collapsedWord);
             // A final 'e' is treated as silent: "make" has 2 vowels, giving 1. "the" and "e" give
             // 0, and a word with no vowels gives 0.
-            return dipthongToReplace.EndsWith("e")?vocals - 1:vocals;
+            return collapsedWord.EndsWith("e")?vocals - 1:vocals;
         }
         internal static State fold<State>(FSharpFunc<State,FSharpFunc<char,State>> folder, State state, string text) {
             return SeqModule.Fold<char,State>(folder,state,text);
