@@ -49,12 +49,11 @@ namespace EventBindings {
             FogIndex.Resources.DashedBorderShape.StrokeThickness = 6D;
             FogIndex.Resources.DashedBorderShape.StrokeLineJoin = PenLineJoin.Round;
             FogIndex.Resources.DashedBorderShape.StrokeDashCap = PenLineCap.Round;
-            Rectangle dashed = FogIndex.Resources.DashedBorderShape;
             DashLengths = FSharpList<double>.Cons(4D,FSharpList<double>.Cons(3D,FSharpList<double>.Empty));
             // The dash pattern comes from Resources.DashPattern, not DashLengths. Dash entries are
             // measured in multiples of StrokeThickness, so an entry of 4 draws a 24-pixel dash at
             // thickness 6.
-            dashed.StrokeDashArray = FogIndex.Collection.toDoubleCollection((IEnumerable<double>)FogIndex.Resources.DashPattern);
+            FogIndex.Resources.DashedBorderShape.StrokeDashArray = FogIndex.Collection.toDoubleCollection(FogIndex.Resources.DashPattern);
             DashedBorderStyle = FogIndex.Resources.DashedBorderShape;
             LightGrayBorderRectangle = new Rectangle();
             FogIndex.Resources.SolidBorderShape.Stretch = Stretch.Fill;
@@ -73,12 +72,10 @@ namespace EventBindings {
         /// advance.
         /// </summary>
         internal static FSharpFunc<UIElement,Grid> CreateBorderBuilder(FogIndex.Calculator @this, UIElement parent) {
-            FogIndex.Calculator fogIndex = @this;
-            return new BorderBuilder(parent, fogIndex);
+            return new BorderBuilder(parent, @this);
         }
         internal static FSharpFunc<UIElement,Grid> CreateWrappedBorderBuilder(FogIndex.Calculator @this, UIElement parent) {
-            FogIndex.Calculator fogIndex = @this;
-            return new CalculatorBorderBuilder(parent, fogIndex);
+            return new CalculatorBorderBuilder(parent, @this);
         }
         internal sealed partial class BorderBuilder : FSharpFunc<UIElement,Grid> {
             public UIElement parent;
@@ -106,7 +103,7 @@ namespace EventBindings {
             /// builder.
             /// </summary>
             public override Grid Invoke(TextBox textBox) {
-                return Builder.Invoke((UIElement)textBox);
+                return Builder.Invoke(textBox);
             }
         }
         [Serializable]

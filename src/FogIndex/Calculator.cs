@@ -102,7 +102,7 @@ namespace FogIndex
         
         internal void remember(IDisposable disposable)
         {
-            disposables = Microsoft.FSharp.Collections.FSharpList<IDisposable>.Cons(disposable, disposables);
+            disposables = FSharpList<IDisposable>.Cons(disposable, disposables);
         }
 
         internal Grid makeBorder(UIElement parent, UIElement child)
@@ -144,14 +144,13 @@ namespace FogIndex
 
         internal void moveClouds()
         {
-            FSharpList<Tuple<Tuple<double,double>,Canvas>> tf = clouds;
-            SeqModule.Iterate(new UiFactory.CloudMover(), tf);
+            SeqModule.Iterate(new UiFactory.CloudMover(), clouds);
         }
 
         internal void invoke(FSharpFunc<Unit,Unit> f)
         {
             // Queues f on the content's dispatcher and returns without waiting for it to run.
-            System.Windows.Threading.DispatcherOperation operation = this.@this.contents.Dispatcher.BeginInvoke(((Action)(() => f.Invoke(null))));
+            this.@this.contents.Dispatcher.BeginInvoke(() => f.Invoke(null));
         }
     }
 }

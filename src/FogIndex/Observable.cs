@@ -120,7 +120,7 @@ namespace FogIndex
       {
         // A fresh wrapping observer is made for each subscription, so subscribers do not share
         // state.
-        return this.source.Subscribe((IObserver<a>)Observable.CreateObserver<a>(this.onNext, observer));
+        return this.source.Subscribe(Observable.CreateObserver<a>(this.onNext, observer));
       }
     }
 
@@ -251,7 +251,7 @@ namespace FogIndex
 
       public IDisposable Subscribe(System.IObserver<a> observer)
       {
-        return this.source.Subscribe((IObserver<a>)Observable.CreateSchedulingObserver<a>(this.scheduler, observer));
+        return this.source.Subscribe(Observable.CreateSchedulingObserver<a>(this.scheduler, observer));
       }
     }
 
@@ -282,7 +282,7 @@ namespace FogIndex
 
       public override FSharpAsync<Unit> Invoke(Unit @unitVar)
       {
-        this.continuation.Invoke((Unit)null);
+        this.continuation.Invoke(null);
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       }
     }
@@ -344,7 +344,7 @@ namespace FogIndex
 
       internal void Invoke(object state)
       {
-        this.continuation.Invoke((Unit)null);
+        this.continuation.Invoke(null);
       }
     }
 
@@ -361,7 +361,7 @@ namespace FogIndex
       /// </summary>
       public override Unit Invoke(FSharpFunc<Unit, Unit> g)
       {
-        bool queued = System.Threading.ThreadPool.QueueUserWorkItem(new System.Threading.WaitCallback(new ThreadPoolCallback(g).Invoke));
+        ThreadPool.QueueUserWorkItem(new WaitCallback(new ThreadPoolCallback(g).Invoke));
         return null;
       }
     }
@@ -378,7 +378,7 @@ namespace FogIndex
 
       internal void Invoke(object state)
       {
-        this.continuation.Invoke((Unit)null);
+        this.continuation.Invoke(null);
       }
     }
 
