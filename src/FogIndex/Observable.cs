@@ -11,11 +11,11 @@ namespace FogIndex
   {
     [Serializable]
     [Microsoft.FSharp.Core.AbstractClass()]
-    public abstract partial class BasicObserver<a> : System.IObserver<a>
+    public abstract partial class BasicObserver<T> : System.IObserver<T>
     {
       internal bool stopped;
       
-      public abstract void Next(a value);
+      public abstract void Next(T value);
 
       public abstract void Error(Exception error);
 
@@ -26,13 +26,13 @@ namespace FogIndex
         this.stopped = false;
       }
 
-      void IObserver<a>.OnNext(a value)
+      void IObserver<T>.OnNext(T value)
       {
         if (!this.stopped)
           this.Next(value);
       }
 
-      void IObserver<a>.OnError(Exception error)
+      void IObserver<T>.OnError(Exception error)
       {
         if (!this.stopped)
         {
@@ -41,7 +41,7 @@ namespace FogIndex
         }
       }
 
-      void IObserver<a>.OnCompleted()
+      void IObserver<T>.OnCompleted()
       {
         if (!this.stopped)
         {
@@ -52,14 +52,14 @@ namespace FogIndex
     }
 
     [Serializable]
-    internal sealed class SafeObserver<a> : BasicObserver<a>
+    internal sealed class SafeObserver<T> : BasicObserver<T>
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      public FSharpFunc<a, Unit> onNext;
+      public FSharpFunc<T, Unit> onNext;
 
-      public System.IObserver<a> observer;
+      public System.IObserver<T> observer;
 
-      public SafeObserver(FSharpFunc<a, Unit> onNext, System.IObserver<a> observer)
+      public SafeObserver(FSharpFunc<T, Unit> onNext, System.IObserver<T> observer)
       {
         this.onNext = onNext;
         this.observer = observer;
@@ -69,7 +69,7 @@ namespace FogIndex
       /// Runs the side action first and forwards the value only if that action did not throw. If it
       /// threw, the observer gets OnError with that exception in place of this value.
       /// </summary>
-      public override void Next(a value)
+      public override void Next(T value)
       {
         FSharpOption<Exception> result;
 
@@ -104,23 +104,23 @@ namespace FogIndex
     }
 
     [Serializable]
-    internal sealed class TapObservable<a> : IObservable<a>
+    internal sealed class TapObservable<T> : IObservable<T>
     {
-      public FSharpFunc<a, Unit> onNext;
+      public FSharpFunc<T, Unit> onNext;
 
-      public IObservable<a> source;
+      public IObservable<T> source;
 
-      public TapObservable(FSharpFunc<a, Unit> onNext, IObservable<a> source)
+      public TapObservable(FSharpFunc<T, Unit> onNext, IObservable<T> source)
       {
         this.onNext = onNext;
         this.source = source;
       }
 
-      public IDisposable Subscribe(System.IObserver<a> observer)
+      public IDisposable Subscribe(System.IObserver<T> observer)
       {
         // A fresh wrapping observer is made for each subscription, so subscribers do not share
         // state.
-        return this.source.Subscribe(Observable.CreateObserver<a>(this.onNext, observer));
+        return this.source.Subscribe(Observable.CreateObserver<T>(this.onNext, observer));
       }
     }
 
@@ -128,9 +128,9 @@ namespace FogIndex
     /// Wraps an observer so that a failure in f reaches it as an OnError rather than escaping from
     /// the source's OnNext call.
     /// </summary>
-    internal static BasicObserver<a> CreateObserver<a>(FSharpFunc<a, Unit> @f, System.IObserver<a> @observer)
+    internal static BasicObserver<T> CreateObserver<T>(FSharpFunc<T, Unit> f, System.IObserver<T> observer)
     {
-      return new SafeObserver<a>(@f, @observer);
+      return new SafeObserver<T>(f, observer);
     }
 
     /// <summary>
@@ -138,19 +138,19 @@ namespace FogIndex
     /// example in a pipeline.
     /// </summary>
     [CompilationArgumentCounts(new int[] { 1, 1 })]
-    public static IObservable<a> tap<a>(FSharpFunc<a, Unit> @f, IObservable<a> @w)
+    public static IObservable<T> tap<T>(FSharpFunc<T, Unit> f, IObservable<T> source)
     {
-      return new TapObservable<a>(@f, @w);
+      return new TapObservable<T>(f, source);
     }
 
     [Serializable]
-    internal class OnNextAction<b> : FSharpFunc<Unit, Unit>
+    internal class OnNextAction<T> : FSharpFunc<Unit, Unit>
     {
-      public System.IObserver<b> observer;
+      public System.IObserver<T> observer;
 
-      public b item;
+      public T item;
 
-      internal OnNextAction(System.IObserver<b> @observer, b @item)
+      internal OnNextAction(System.IObserver<T> @observer, T @item)
       {
         this.observer = @observer;
         this.item = @item;
@@ -166,13 +166,13 @@ namespace FogIndex
       }
     }
 
-    internal class OnErrorAction<b> : FSharpFunc<Unit, Unit>
+    internal class OnErrorAction<T> : FSharpFunc<Unit, Unit>
     {
-      public System.IObserver<b> observer;
+      public System.IObserver<T> observer;
 
       public Exception error;
 
-      internal OnErrorAction(System.IObserver<b> @observer, Exception @error)
+      internal OnErrorAction(System.IObserver<T> @observer, Exception @error)
       {
         this.observer = @observer;
         this.error = @error;
@@ -186,11 +186,11 @@ namespace FogIndex
     }
 
     [Serializable]
-    internal class OnCompletedAction<b> : FSharpFunc<Unit, Unit>
+    internal class OnCompletedAction<T> : FSharpFunc<Unit, Unit>
     {
-      public System.IObserver<b> observer;
+      public System.IObserver<T> observer;
 
-      internal OnCompletedAction(System.IObserver<b> @observer)
+      internal OnCompletedAction(System.IObserver<T> @observer)
       {
         this.observer = @observer;
       }
@@ -203,14 +203,14 @@ namespace FogIndex
     }
 
     [Serializable]
-    internal sealed class SchedulingObserver<b> : BasicObserver<b>
+    internal sealed class SchedulingObserver<T> : BasicObserver<T>
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       public FSharpFunc<FSharpFunc<Unit, Unit>, Unit> scheduler;
 
-      public System.IObserver<b> observer;
+      public System.IObserver<T> observer;
 
-      public SchedulingObserver(FSharpFunc<FSharpFunc<Unit, Unit>, Unit> scheduler, System.IObserver<b> observer)
+      public SchedulingObserver(FSharpFunc<FSharpFunc<Unit, Unit>, Unit> scheduler, System.IObserver<T> observer)
       {
         this.scheduler = scheduler;
         this.observer = observer;
@@ -220,44 +220,44 @@ namespace FogIndex
       /// Every notification, including Error and Completed, goes through the same scheduler. This
       /// lets the scheduler decide the thread and timing for all three kinds.
       /// </summary>
-      public override void Next(b value)
+      public override void Next(T value)
       {
-        this.scheduler.Invoke(new OnNextAction<b>(this.observer, value));
+        this.scheduler.Invoke(new OnNextAction<T>(this.observer, value));
       }
 
       public override void Error(Exception error)
       {
-        this.scheduler.Invoke(new OnErrorAction<b>(this.observer, error));
+        this.scheduler.Invoke(new OnErrorAction<T>(this.observer, error));
       }
 
       public override void Completed()
       {
-        this.scheduler.Invoke(new OnCompletedAction<b>(this.observer));
+        this.scheduler.Invoke(new OnCompletedAction<T>(this.observer));
       }
     }
 
     [Serializable]
-    internal sealed class SchedulingObservable<a> : IObservable<a>
+    internal sealed class SchedulingObservable<T> : IObservable<T>
     {
       public FSharpFunc<FSharpFunc<Unit, Unit>, Unit> scheduler;
 
-      public IObservable<a> source;
+      public IObservable<T> source;
 
-      public SchedulingObservable(FSharpFunc<FSharpFunc<Unit, Unit>, Unit> scheduler, IObservable<a> source)
+      public SchedulingObservable(FSharpFunc<FSharpFunc<Unit, Unit>, Unit> scheduler, IObservable<T> source)
       {
         this.scheduler = scheduler;
         this.source = source;
       }
 
-      public IDisposable Subscribe(System.IObserver<a> observer)
+      public IDisposable Subscribe(System.IObserver<T> observer)
       {
-        return this.source.Subscribe(Observable.CreateSchedulingObserver<a>(this.scheduler, observer));
+        return this.source.Subscribe(Observable.CreateSchedulingObserver<T>(this.scheduler, observer));
       }
     }
 
-    internal static BasicObserver<b> CreateSchedulingObserver<b>(FSharpFunc<FSharpFunc<Unit, Unit>, Unit> @f, System.IObserver<b> @observer)
+    internal static BasicObserver<T> CreateSchedulingObserver<T>(FSharpFunc<FSharpFunc<Unit, Unit>, Unit> f, System.IObserver<T> observer)
     {
-      return new SchedulingObserver<b>(@f, @observer);
+      return new SchedulingObserver<T>(f, observer);
     }
 
     /// <summary>
@@ -265,9 +265,9 @@ namespace FogIndex
     /// run it. It must invoke that action for the observer to receive anything.
     /// </summary>
     [CompilationArgumentCounts(new int[] { 1, 1 })]
-    public static IObservable<a> invoke<a>(FSharpFunc<FSharpFunc<Unit, Unit>, Unit> @f, IObservable<a> @w)
+    public static IObservable<T> invoke<T>(FSharpFunc<FSharpFunc<Unit, Unit>, Unit> f, IObservable<T> source)
     {
-      return new SchedulingObservable<a>(@f, @w);
+      return new SchedulingObservable<T>(f, source);
     }
 
     [Serializable]
@@ -401,26 +401,26 @@ namespace FogIndex
     }
 
     [CompilationArgumentCounts(new int[] { 1, 1 })]
-    public static IObservable<a> delay<a>(int @milliseconds, IObservable<a> observable)
+    public static IObservable<T> delay<T>(int milliseconds, IObservable<T> observable)
     {
-      return Observable.invoke<a>(new DelayScheduler(@milliseconds), observable);
+      return Observable.invoke<T>(new DelayScheduler(milliseconds), observable);
     }
 
     /// <summary>
     /// Deliveries run on thread pool threads. Observers must not touch user interface objects
     /// directly.
     /// </summary>
-    public static IObservable<a> onThreadPool<a>(IObservable<a> observable)
+    public static IObservable<T> onThreadPool<T>(IObservable<T> observable)
     {
-      return Observable.invoke<a>(new ThreadPoolScheduler(), observable);
+      return Observable.invoke<T>(new ThreadPoolScheduler(), observable);
     }
 
-    public static IObservable<a> onDispatcher<a>(IObservable<a> observable)
+    public static IObservable<T> onDispatcher<T>(IObservable<T> observable)
     {
       // The context is captured when onDispatcher is called, not when a subscription is made. Call
       // it on the user interface thread so posts go back to that thread.
       SynchronizationContext dispatcher = SynchronizationContext.Current;
-      return Observable.invoke<a>(new DispatcherScheduler(dispatcher), observable);
+      return Observable.invoke<T>(new DispatcherScheduler(dispatcher), observable);
     }
   }
 }
